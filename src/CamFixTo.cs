@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CamFixTo : MonoBehaviour {
+	public Transform target;
+	Transform myTransform;
+
+	// Use this for initialization
+	void Start () {
+		myTransform = transform;
+	}
+	
+	// LateUpdate is called once per frame
+	void LateUpdate () {
+		if(target){
+			myTransform.position = target.transform.position;
+			myTransform.rotation = target.transform.rotation;
+		}
+	}
+}

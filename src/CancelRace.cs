@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Overrides ButtonClick with an empty body, so a click does nothing.
+/// </summary>
+public class CancelRace : Button1 {
+
+	public override  void ButtonClick () {
+	}
+}

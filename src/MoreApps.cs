@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all behaviour comes from Button1 unchanged.
+/// </summary>
+public class MoreApps : Button1 {
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScreenFader : MonoBehaviour
+{
+	public string nextLevelName;
+	public float fadeSpeed = 1.5f;
+	public float showLogoDelay = 5f;
+
+	private Image image;
+	private Color32 colorWhite = new Color32(255, 255, 255, 0);
+	private Color32 colorBlack = new Color32(255, 255, 255, 255);
+	private bool up = true;
+
+	void Awake()
+	{
+		image = GetComponent<Image>();
+		image.color = colorWhite;
+
+		Invoke("ShowLogo", showLogoDelay);
+	}
+
+	void ShowLogo()
+	{
+		up = false;
+	}
+
+	void Update()
+	{
+		if(up)
+		{
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+		}
+		else
+		{
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+	
+			if(image.color.a <= 0.01f)
+			{
+				if(nextLevelName != null && !nextLevelName.Equals(string.Empty))
+				{
+					Application.LoadLevel (nextLevelName);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,87 @@
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Social2 : MonoBehaviour 
+{
+	public Text txt;
+    public static Social2 Instance { get; private set; }
+	private string leaderboard = "YOUR_LEADERBOARD_ID";
+
+    void Awake()
+    {
+        if (Instance)
+        {
+            DestroyImmediate(gameObject);
+        }
+        else
+        {
+            DontDestroyOnLoad(gameObject);
+            Instance = this;
+        }
+    }
+
+    void Start()
+	{
+	}
+
+	public void Init()
+	{
+		PlayGamesPlatform.Activate();
+
+		Social.localUser.Authenticate((bool success) => 
+        {
+		});
+	}
+
+	void LoadLevel()
+	{
+
+	}
+
+	public void ReportScore(float score)
+	{
+		if (Social.localUser.authenticated) {
+			PlayGamesPlatform.Instance.ReportScore((long)score,
+				leaderboard, (bool success) => {
+			});
+		}
+	}
+	
+	public void ReportProgress(int achievement)
+	{
+		if (Social.localUser.authenticated) {
+			PlayGamesPlatform.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID",
+			(double)(100), (bool success) => {
+				});
+		}
+	}
+	
+	public void ShowLeaderboard()
+	{
+		if(!Social.localUser.authenticated)
+		{
+			Init();
+		}
+		
+		PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboard);
+	}
+	
+	public void ShowAchievements()
+	{
+		if(!Social.localUser.authenticated)
+		{
+			Init();
+		}
+		
+		Social.ShowAchievementsUI();
+	}
+
+	public void SignOut()
+	{
+		if(Social.localUser.authenticated)
+		{
+			PlayGamesPlatform.Instance.SignOut();
+		}
+	}
+}
