@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum State { NextLevel, Restart }
+
 public class ButtonFinish : Button1
 {
 

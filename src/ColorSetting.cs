@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum ColorState { Opened = 0, ClosedByAds, ClosedByTime }
+
 /// <summary>
 /// Paints a car with its saved colour and tracks which colours are locked behind a video or a time
 /// bonus.

@@ -22,6 +22,10 @@ public class GUIController : MonoBehaviour
 		
 	private void RaceOver()
 	{
+		// Read before MissionComplete, which may save the time.
+		bool timeLeft = timerT.GetComponent<Timer>().GetTime() > 0;
+		MissionComplete();
+		buttonFinishT.GetComponent<ButtonFinish>().SetState(timeLeft ? State.NextLevel : State.Restart);
 	}
 
 

@@ -19,13 +19,13 @@ public class Stats : MonoBehaviour
 	public AnimalClass[] animalEntity;
 
 	private GameController gameCtrl;
-	private GuiController3 guiCtrl;
+	private GUIController2 guiCtrl;
 	private Trial trial;
 
 	void Awake()
 	{
 		gameCtrl = GetComponent<GameController>();
-		guiCtrl	= GetComponent<GuiController3>();
+		guiCtrl	= GetComponent<GUIController2>();
 		trial = GetComponent<Trial>();
 	}
 
