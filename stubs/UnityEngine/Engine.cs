@@ -142,6 +142,7 @@ namespace UnityEngine
 			frame++;
 			float scaled = step * Time.timeScale;
 			Time.time += scaled;
+			Time.deltaTime = scaled;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (!b.started && Ready(b))
 				{

@@ -54,7 +54,7 @@ namespace UnityEngine
 				return;
 			foreach (string line in File.ReadAllLines(Engine.prefsFile))
 			{
-				string[] parts = line.Split('\t');
+				string[] parts = line.Split(new[] { '\t' }, 3);
 				values[parts[1]] = parts[0] == "i" ? (object)int.Parse(parts[2]) : parts[2];
 			}
 		}
