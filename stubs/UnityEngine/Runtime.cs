@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static void DeleteAll() { values.Clear(); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
@@ -92,7 +91,7 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public struct Touch
 	{
@@ -131,7 +130,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public static class AudioListener
@@ -149,8 +147,6 @@ namespace UnityEngine
 			playingClip = animation;
 			isPlaying = true;
 		}
-
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Texture : Object
