@@ -169,7 +169,6 @@ namespace UnityEngine
 		public void SetColor(string property, Color color) { properties[property] = color; }
 		public void SetTexture(string property, Texture texture) { properties[property] = texture; }
 		public Color GetColor(string property) { object v; return properties.TryGetValue(property, out v) ? (Color)v : default(Color); }
-		public Texture GetTexture(string property) { object v; return properties.TryGetValue(property, out v) ? (Texture)v : null; }
 	}
 
 	// Reading material gives the renderer its own copy of the shared one, as in Unity.
