@@ -241,7 +241,7 @@ namespace UnityEngine
 		// Runs on an object whose activeInHierarchy just changed, and on its active children.
 		internal static void Activate(GameObject go, bool on)
 		{
-			if (loading || on != go.activeInHierarchy && on)
+			if (loading || on && !go.activeInHierarchy)
 				return;
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour)
