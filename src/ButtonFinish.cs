@@ -37,6 +37,8 @@ public class ButtonFinish : Button1
 
     public override void ButtonClick()
     {
+        AudioListener.pause = false;
+        Time.timeScale = 1f;
         Application.LoadLevel("preview");
     }
 

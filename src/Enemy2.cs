@@ -199,8 +199,7 @@ public class Enemy2 : MonoBehaviour
             rb.isKinematic = false;
             body.isTrigger = true;
             // The radius grows by half on death and Resurrection divides it back, for example 0.5
-            // to 0.75 and back to 0.5. The two must stay paired, or the collider size drifts with
-            // each kill.
+            // to 0.75 and back to 0.5; an animal collected alive keeps its radius.
             body.radius = body.radius * 1.5f;
             rb.drag = 10;
 			rb.constraints = RigidbodyConstraints.None;
@@ -275,11 +274,12 @@ public class Enemy2 : MonoBehaviour
     {
         Vector3 resPoint =  FindObjectOfType<SpawnPoints>().GetFarSpawnPoint(playerTransform);
         transform.position = resPoint;
+        if (hp <= 0)
+            body.radius = body.radius / 1.5f;
         hp = 100;
         rb.isKinematic = false;
 
         body.isTrigger = false;
-        body.radius = body.radius / 1.5f;
         rb.drag = 1;
 		rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 

@@ -22,6 +22,8 @@ public class GUIController2 : MonoBehaviour
 
 	public Text score;//количество денег игрока
 	private Text moneyTxt;
+	private Color moneyColor;
+	private int flashes;
 
 	void Awake()
 	{
@@ -72,17 +74,18 @@ public class GUIController2 : MonoBehaviour
 	public void ShowMoney(string message, Color clr)
 	{
 		moneyTxt.text = message;
-		// Started by name, so the coroutine could be stopped by that name; a second call before
-		// the 1 s is up keeps the flash colour as its "original".
+		// Flashes may overlap: the colour from before the first comes back 1 s after the last.
 		StartCoroutine("ChangeColor", clr);
 	}
 
 	IEnumerator ChangeColor(Color clr)
 	{
-		Color tmpColor = moneyTxt.color;
+		if (flashes++ == 0)
+			moneyColor = moneyTxt.color;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1.0f);
-		moneyTxt.color = tmpColor;
+		if (--flashes == 0)
+			moneyTxt.color = moneyColor;
 	}
 
     public void ShowFloatingMessage(string msg)

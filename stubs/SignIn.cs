@@ -49,7 +49,7 @@ namespace UnityEngine
 
 namespace GooglePlayGames
 {
-	// Google Play Games: the user always signs in; scores and achievement progress are kept in memory.
+	// Google Play Games: the user always signs in; each board's best score and achievement progress are kept in memory.
 	public class PlayGamesPlatform : ISocialPlatform
 	{
 		public static PlayGamesPlatform Instance { get; private set; } = new PlayGamesPlatform();
@@ -74,7 +74,9 @@ namespace GooglePlayGames
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			Scores[board] = score;
+			long best;
+			if (!Scores.TryGetValue(board, out best) || score > best)
+				Scores[board] = score;
 			callback?.Invoke(true);
 		}
 

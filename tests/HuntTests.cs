@@ -70,6 +70,7 @@ public class HuntTests : Host
 		g.EnterExitCar();
 		Engine.Step();
 		Enemy2 lion = a[3];
+		float r = lion.body.radius;
 		Engine.Trigger("Enter", g.playerFPS, lion.GetComponentInChildren<Damage>().gameObject);
 		Assert.False(lion.gameObject.activeSelf);
 		Assert.Equal("Money: 100", u.money.GetComponent<Text>().text);
@@ -88,6 +89,7 @@ public class HuntTests : Host
 		Engine.Run(0.2f);
 		Assert.True(lion.gameObject.activeSelf);
 		Assert.True(Vector3.Distance(new Vector3(850, 0, 300), P(lion)) < 1);
+		Assert.Equal(r, lion.body.radius);
 		Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Error"));
 	}
 
@@ -112,6 +114,7 @@ public class HuntTests : Host
 		Load();
 		Engine.Step();
 		Enemy2 d = a[0];
+		float r = d.body.radius;
 		d.ApplyDamage(60, Vector3.zero);
 		Assert.NotEqual("death", Clip(d));
 		Assert.False(d.body.isTrigger);
@@ -125,6 +128,10 @@ public class HuntTests : Host
 		Engine.Run(1);
 		Assert.Equal("death", Clip(d));
 		Assert.Equal("run", Clip(a[1]));
+		d.GetAnimal();
+		Engine.Run(10.1f);
+		Assert.True(d.gameObject.activeSelf && !d.body.isTrigger);
+		Assert.Equal(r, d.body.radius);
 	}
 
 	[Fact]

@@ -84,6 +84,8 @@ public class MoneyTests : Host
 		Assert.Equal(550, PlayerPrefs.GetInt("money"));
 		Assert.Equal(new Color(1, 0, 0, 0.5f), txt.color);
 		Assert.True(m.GetComponent<AudioSource>().isPlaying);
+		Engine.Run(0.5f);
+		m.AddMoney(50, true);
 		Engine.Run(1.1f);
 		Assert.Equal(c, txt.color);
 	}
@@ -172,6 +174,7 @@ public class MoneyTests : Host
 		Assert.True(Social.localUser.authenticated);
 		s.ReportScore(42);
 		s.ReportProgress(1);
+		s.ReportScore(20);
 		Assert.Equal(42, Assert.Single(g.Scores).Value);
 		Assert.Single(g.Progress);
 		s.SignOut();

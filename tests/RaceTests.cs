@@ -26,7 +26,8 @@ public class RaceTests : Host
 				u.countdown = Add<Countdown>(T("C").gameObject, c => c.timer = u.timerT.GetComponent<Timer>()).transform;
 				u.buttonFinishT = Add<ButtonFinish>(T("N").gameObject).transform;
 			});
-			g.buttonFinishT.localScale = Vector3.zero; // taps reach Continue only
+			g.buttonFinishT.position = new Vector3(.75f, .75f, 0); // outside Continue's rect
+			g.buttonFinishT.localScale = new Vector3(.1f, .1f, 1);
 			Add<Continue>(T("K", g.menuPause).gameObject);
 			foreach (Transform t in new[] { g.menuTimeIsOut, g.labelYouWinT, g.countdown, g.menuPause.GetChild(0) })
 				t.gameObject.SetActive(false);
@@ -110,6 +111,12 @@ public class RaceTests : Host
 		Assert.False(Frozen());
 		Engine.Run(0.2f);
 		Assert.True(Frozen() && On(g.menuPause.GetChild(0)));
+		Engine.Touch(new Vector2(1440, 810));
+		Engine.Step();
+		Assert.Equal("preview", Application.loadedLevelName);
+		Assert.False(Frozen() || AudioListener.pause);
+		Engine.Run(1.1f);
+		Assert.Equal("level1", Application.loadedLevelName);
 	}
 
 	[Fact]
