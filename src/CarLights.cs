@@ -285,7 +285,7 @@ public class CarLights : MonoBehaviour {
 
 	public void Horn()
 	{
-		GetComponent<AudioSource>().Play();
+		audioS.Play();
 	}
 
 	private void SetBtnAlpha(Image img, float alphaBtn){

@@ -16,6 +16,7 @@ public class PreviewSceneController : MonoBehaviour
 		
 		if(currentLevel >= levels.Length - 1)
 		{
+			currentLevel = levels.Length - 1;
 			PlayerPrefs.SetInt("playerLevel", levels.Length - 2);
 		}
 

@@ -36,6 +36,8 @@ public class Timer : MonoBehaviour
 	{
 		startTimer = false;
 
+		isSaveTime = false;
+
 		msgSend = false;
 
 		timeToWin = time;

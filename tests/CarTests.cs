@@ -30,6 +30,7 @@ public class CarTests : Host
 	{
 		Engine.Load("level1");
 		GameObject car = Ctl().playerCar;
+		AudioSource engine = car.AddComponent<AudioSource>();
 		CarLights l = car.AddComponent<CarLights>();
 		foreach (var f in typeof(CarLights).GetFields())
 			f.SetValue(l, f.FieldType == typeof(GameObject) ? Scenes.Obj(f.Name, null, typeof(Renderer))
@@ -37,6 +38,7 @@ public class CarTests : Host
 				: f.FieldType == typeof(Image) ? Scenes.Obj(f.Name, null, typeof(Image)).GetComponent<Image>()
 				: f.FieldType == typeof(Material) ? new Material() : f.GetValue(l));
 		l.delay = 1;
+		l.horn = new AudioClip();
 		l.alphaBtnOn = 1;
 		l.leftLightColor = l.rightLightColor = l.emergencyLightColor = l.frontLightColor = Color.red;
 		Engine.Step();
@@ -77,7 +79,8 @@ public class CarTests : Host
 		Assert.Same(l.lightOffMaterial, l.frontLight.GetComponent<Renderer>().sharedMaterial);
 		Assert.False(l.spotlight1.activeSelf || l.spotlight2.activeSelf);
 		b.OnBtnHorn();
-		Assert.True(car.GetComponent<AudioSource>().isPlaying);
+		Assert.Contains(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip == l.horn);
+		Assert.False(engine.isPlaying);
 		l.RearMove(true);
 		l.StopMove(false);
 		Assert.Same(l.lightOnMaterial, l.rearLight.GetComponent<Renderer>().sharedMaterial);

@@ -95,6 +95,10 @@ public class RaceTests : Host
 		Assert.Equal(time, Text(g.timerT));
 		Engine.Run(0.6f);
 		Assert.False(On(g.labelYouWinT) || On(g.timerT) || On(g.missionStatus) || Frozen());
+		g.SetTimer(30);
+		g.StartCountdown();
+		Engine.Run(6);
+		Assert.StartsWith("Time: 2", Text(g.timerT));
 	}
 
 	[Fact]

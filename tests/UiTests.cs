@@ -37,6 +37,11 @@ public class UiTests : Host
 		Assert.Equal(0, PlayerPrefs.GetInt("playerLevel"));
 		Engine.Run(0.2f);
 		Assert.Equal("level2", Application.loadedLevelName);
+		PlayerPrefs.SetInt("playerLevel", 5);
+		Engine.Load("preview");
+		Engine.Run(1.1f);
+		Assert.Equal("level2", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("playerLevel"));
 	}
 
 	[Fact]
