@@ -9,6 +9,7 @@ public class Perevorot : MonoBehaviour
 
 	void Awake()
 	{
+		isTriggered = false;
 		guiCtrl	= GameObject.FindGameObjectWithTag("MAIN").GetComponent<GUIController2>();
 		gameCtrl = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController>();
 	}

@@ -11,6 +11,7 @@ public class ScreenFader : MonoBehaviour
 	private Color32 colorWhite = new Color32(255, 255, 255, 0);
 	private Color32 colorBlack = new Color32(255, 255, 255, 255);
 	private bool up = true;
+	private float fadeStart;
 
 	void Awake()
 	{
@@ -23,17 +24,18 @@ public class ScreenFader : MonoBehaviour
 	void ShowLogo()
 	{
 		up = false;
+		fadeStart = Time.time;
 	}
 
 	void Update()
 	{
 		if(up)
 		{
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * (Time.time - fadeStart));
 		}
 		else
 		{
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * (Time.time - fadeStart));
 	
 			if(image.color.a <= 0.01f)
 			{

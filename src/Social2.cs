@@ -25,12 +25,14 @@ public class Social2 : MonoBehaviour
 	{
 	}
 
-	public void Init()
+	public void Init(System.Action signedIn = null)
 	{
 		PlayGamesPlatform.Activate();
 
 		Social.localUser.Authenticate((bool success) => 
         {
+			if (success && signedIn != null)
+				signedIn();
 		});
 	}
 
@@ -61,7 +63,9 @@ public class Social2 : MonoBehaviour
 	{
 		if(!Social.localUser.authenticated)
 		{
-			Init();
+			// Sign-in answers later: the board shows once it succeeds.
+			Init(ShowLeaderboard);
+			return;
 		}
 		
 		PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboard);
@@ -71,7 +75,8 @@ public class Social2 : MonoBehaviour
 	{
 		if(!Social.localUser.authenticated)
 		{
-			Init();
+			Init(ShowAchievements);
+			return;
 		}
 		
 		Social.ShowAchievementsUI();
