@@ -49,7 +49,7 @@ public class Button1 : UnityEngine.MonoBehaviour
 
             originFontSize = GetComponent<GUIText>().fontSize;
             // A font size of 40 becomes 38.
-            GetComponent<GUIText>().fontSize = (int)Mathf.RoundToInt(GetComponent<GUIText>().fontSize * 0.95f);
+            GetComponent<GUIText>().fontSize = Mathf.RoundToInt(GetComponent<GUIText>().fontSize * 0.95f);
 
             originFontColor = GetComponent<GUIText>().color;
             GetComponent<GUIText>().color = new Color(255f, 0f, 0f);

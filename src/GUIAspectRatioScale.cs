@@ -9,7 +9,7 @@ public class GUIAspectRatioScale : MonoBehaviour
 	public enum SizeBy {Width,Height};
 	public SizeBy sizeBy;
 	public float sizePercent;
-	private Vector2 scaleOnRatio1 = new Vector3 (0.1f, 0.1f, 1);
+	private Vector2 scaleOnRatio1 = new Vector2 (0.1f, 0.1f);
 		
 	void Start () 
 	{		
@@ -22,11 +22,11 @@ public class GUIAspectRatioScale : MonoBehaviour
 			{
 				// With sizePercent 10 and a 200x100 texture, this gives 0.1 by 0.05 before the
 				// screen correction.
-				scaleOnRatio1 = new Vector3(relativeSize, relativeSize*((float)texture.height/(float)texture.width), 1);
+				scaleOnRatio1 = new Vector2(relativeSize, relativeSize*((float)texture.height/texture.width));
 			}
 			else if (sizeBy == SizeBy.Height)
 			{
-				scaleOnRatio1 = new Vector3(relativeSize*((float)texture.width/(float)texture.height), relativeSize, 1);
+				scaleOnRatio1 = new Vector2(relativeSize*((float)texture.width/texture.height), relativeSize);
 			}
 		}
 		

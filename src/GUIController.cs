@@ -33,14 +33,13 @@ public class GUIController : MonoBehaviour
 	{
 		timerT.gameObject.SetActive(true);
    		// The timer object is activated before its Timer component is called.
-   		Timer timer = (Timer)timerT.gameObject.GetComponent(typeof (Timer));
-   		timer.InitRaceTime(outTime);
+   		timerT.GetComponent<Timer>().InitRaceTime(outTime);
 	}
 
 
 	public void MissionComplete()
 	{
-		Timer timer = (Timer)timerT.gameObject.GetComponent(typeof (Timer));
+		Timer timer = timerT.GetComponent<Timer>();
 		// The time is saved only when time is left.
 		if (timer.GetTime()>0)
 		{

@@ -12,7 +12,7 @@ public class GUITextResize : MonoBehaviour
 	{
 		if (GetComponent<GUIText>())
 		{
-			float percent = (float)GetComponent<GUIText>().fontSize/(float)basicHeight;
+			float percent = (float)GetComponent<GUIText>().fontSize/basicHeight;
 			
 			// Runs once in Awake, so a later resolution change is not applied.
 			int size = Mathf.RoundToInt(Screen.height*percent);

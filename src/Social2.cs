@@ -54,7 +54,7 @@ public class Social2 : MonoBehaviour
 	{
 		if (Social.localUser.authenticated) {
 			PlayGamesPlatform.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID",
-			(double)(100), (bool success) => {
+			100, (bool success) => {
 				});
 		}
 	}
