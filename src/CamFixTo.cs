@@ -12,8 +12,8 @@ public class CamFixTo : MonoBehaviour {
 	// LateUpdate is called once per frame
 	void LateUpdate () {
 		if(target){
-			myTransform.position = target.transform.position;
-			myTransform.rotation = target.transform.rotation;
+			myTransform.position = target.position;
+			myTransform.rotation = target.rotation;
 		}
 	}
 }

@@ -38,15 +38,13 @@ public class FinishTrigger : MonoBehaviour {
 	/// </summary>
 	private bool AllCheckPointsChecked()
 	{
-		bool allChecked = false;
 		int numberOfTrueCheckpoints = 0;
 		foreach(bool check in checkpoint)
 		{
 			if (check) numberOfTrueCheckpoints++;
 		}
 
-                    if (numberOfTrueCheckpoints == checkpoint.Length) allChecked = true;
-		return allChecked;
+		return numberOfTrueCheckpoints == checkpoint.Length;
 	}
 	
 	/// <summary>

@@ -51,12 +51,7 @@ public class GUIAspectRatioScale : MonoBehaviour
 	
 	bool GUITextureExist()
 	{
-		bool texExist = false;
 		// A texture with an empty name counts as missing, and the default scale is kept.
-		if (GetComponent<GUITexture>() && GetComponent<GUITexture>().texture != null && !GetComponent<GUITexture>().texture.name.Equals(string.Empty))
-		{
-			texExist = true;
-		}
-		return texExist;
+		return GetComponent<GUITexture>() && GetComponent<GUITexture>().texture != null && !GetComponent<GUITexture>().texture.name.Equals(string.Empty);
 	}
 }

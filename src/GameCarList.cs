@@ -37,13 +37,11 @@ public class GameCarList : MonoBehaviour
 
 //		Setting the car in the level
 		if(carStartPointT) {
-			carList[currentCar].transform.position = carStartPointT.position;
-			carList[currentCar].transform.rotation = carStartPointT.rotation;
+			carList[currentCar].position = carStartPointT.position;
+			carList[currentCar].rotation = carStartPointT.rotation;
 
 			// The object tagged MAIN must carry a GameController.
-			GameObject mainGO = GameObject.FindGameObjectWithTag ("MAIN");
-			GameController mainGameController = mainGO.GetComponent<GameController> ();
-			mainGameController.SetPlayerCar (carList [currentCar]);
+			GameObject.FindGameObjectWithTag ("MAIN").GetComponent<GameController> ().SetPlayerCar (carList [currentCar]);
 		}
 
 		if(autoCamT) {

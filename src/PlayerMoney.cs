@@ -56,11 +56,11 @@ public class PlayerMoney : MonoBehaviour
 
 		if(guiCtrl)
 		{
-			guiCtrl.ShowMoney(preface + string.Empty + money);
+			guiCtrl.ShowMoney(preface + money);
 		}
 		else if(garageGuiCtrl)
 		{
-			garageGuiCtrl.ShowMoney(preface + string.Empty + money);
+			garageGuiCtrl.ShowMoney(preface + money);
 		}
 	}
 
@@ -77,12 +77,12 @@ public class PlayerMoney : MonoBehaviour
 
 		if(guiCtrl)
 		{
-			guiCtrl.ShowMoney(preface + string.Empty + money, new Color(1f, 0f, 0f, 0.5f));
+			guiCtrl.ShowMoney(preface + money, new Color(1f, 0f, 0f, 0.5f));
 		}
 
 		if(garageGuiCtrl)
 		{
-			garageGuiCtrl.ShowMoney(preface + string.Empty + money, new Color(1f, 0f, 0f, 0.5f));
+			garageGuiCtrl.ShowMoney(preface + money, new Color(1f, 0f, 0f, 0.5f));
 		}
 
 		if(withSound && sound)

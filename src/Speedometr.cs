@@ -23,8 +23,8 @@ public class Speedometr : MonoBehaviour
         {
             showSpeedCounter = 0;
             currentSpeed = new Vector2(
-                Vector3.Dot(car.GetComponent<Rigidbody>().velocity, car.transform.forward),
-                Vector3.Dot(car.GetComponent<Rigidbody>().velocity, car.transform.right)).magnitude * 3.6f;
+                Vector3.Dot(car.GetComponent<Rigidbody>().velocity, car.forward),
+                Vector3.Dot(car.GetComponent<Rigidbody>().velocity, car.right)).magnitude * 3.6f;
         }
 
 		// Curent speed / max speed
