@@ -54,11 +54,11 @@ public class ColorSetting : MonoBehaviour
         {
          // For car 2 and colour 3 the key is "ColorState_2_3"; -1 means nothing was saved, and the
          // inspector state is kept.
-         int tmp=PlayerPrefs.GetInt("ColorState_" + carNum + "_" + i, -1);
+         int savedState=PlayerPrefs.GetInt("ColorState_" + carNum + "_" + i, -1);
             if(carColorEntity[i].color_lock!=null)
             {
                 // The lock is hidden only for a stored 0; an unsaved or other value shows it.
-                if (tmp==0)
+                if (savedState==0)
                 {
                     carColorEntity[i].color_lock.SetActive(false);
                 }
@@ -68,8 +68,8 @@ public class ColorSetting : MonoBehaviour
                 }
             }
 
-            if (tmp > -1)
-                carColorEntity[i].colorState = (ColorState)tmp;    
+            if (savedState > -1)
+                carColorEntity[i].colorState = (ColorState)savedState;    
             
         }
 

@@ -252,9 +252,9 @@ public class Enemy2 : MonoBehaviour
         gameCtrl.PlayerDamaged();
     }
 
-    void FindPlayer (GameObject playerFPS)
+    void FindPlayer (GameObject _player)
     {
-        player = playerFPS;
+        player = _player;
         playerTransform = player.transform;
     }
 

@@ -8,15 +8,15 @@ public class ScreenFader : MonoBehaviour
 	public float showLogoDelay = 5f;
 
 	private Image image;
-	private Color32 colorWhite = new Color32(255, 255, 255, 0);
-	private Color32 colorBlack = new Color32(255, 255, 255, 255);
+	private Color32 colorTransparent = new Color32(255, 255, 255, 0);
+	private Color32 colorOpaque = new Color32(255, 255, 255, 255);
 	private bool up = true;
 	private float fadeStart;
 
 	void Awake()
 	{
 		image = GetComponent<Image>();
-		image.color = colorWhite;
+		image.color = colorTransparent;
 
 		Invoke("ShowLogo", showLogoDelay);
 	}
@@ -31,11 +31,11 @@ public class ScreenFader : MonoBehaviour
 	{
 		if(up)
 		{
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * (Time.time - fadeStart));
+			image.color = Color32.Lerp(image.color, colorOpaque, fadeSpeed * (Time.time - fadeStart));
 		}
 		else
 		{
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * (Time.time - fadeStart));
+			image.color = Color32.Lerp(image.color, colorTransparent, fadeSpeed * (Time.time - fadeStart));
 	
 			if(image.color.a <= 0.01f)
 			{
