@@ -57,8 +57,8 @@ public class ColorSetting : MonoBehaviour
          int savedState=PlayerPrefs.GetInt("ColorState_" + carNum + "_" + i, -1);
             if(carColorEntity[i].color_lock!=null)
             {
-                // The lock is hidden only for a stored 0; an unsaved or other value shows it.
-                if (savedState==0)
+                // The lock is hidden only for a stored Opened; an unsaved or other value shows it.
+                if (savedState==(int)ColorState.Opened)
                 {
                     carColorEntity[i].color_lock.SetActive(false);
                 }
