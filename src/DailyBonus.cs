@@ -19,8 +19,8 @@ public class DailyBonus : MonoBehaviour
     
     void Awake()
     {
-        // A colour whose state is stored as Opened gets no countdown, and neither does a car other than
-        // car 0 without an open flag.
+        // A colour whose state is stored as Opened gets no countdown, and neither does a car other
+        // than car 0 without an open flag.
         if (PlayerPrefs.HasKey("ColorState_" + carNum + "_" + colorNum))
         {
             if (PlayerPrefs.GetInt("ColorState_" + carNum + "_" + colorNum) == (int)ColorState.Opened)
