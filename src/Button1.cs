@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Button1 : UnityEngine.MonoBehaviour
+public class Button1 : MonoBehaviour
 {
     Rect rect;
     bool buttonPressed;
@@ -21,7 +21,7 @@ public class Button1 : UnityEngine.MonoBehaviour
 
     void Update()
     {
-        if (UnityEngine.Input.touchCount > 0)
+        if (Input.touchCount > 0)
         {
 
             // Only the first touch, and only when it begins, can click; a finger sliding onto the
